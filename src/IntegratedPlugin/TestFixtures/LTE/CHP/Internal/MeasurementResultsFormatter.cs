@@ -1,0 +1,8 @@
+using NationalInstruments.InstrumentFramework.RFmx.RFSigAn;
+
+namespace NationalInstruments.InstrumentFramework.RFmx.Lte.Chp.Internal
+{
+    class MeasurementResultsFormatter : BaseMeasurementResultsFormatter
+    {
+    }
+}
