@@ -234,7 +234,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Lte.Chp.Internal
             return attributes;
         }
 
-        private static readonly string MeasurementEnabledTag = AttributeTag.ChpMeasurementEnabled.ToString();
+        private static readonly string MeasurementEnabledTag = AttributeTag.LteSignal_Chp_MeasurementEnabled.ToString();
 
         #endregion
     }

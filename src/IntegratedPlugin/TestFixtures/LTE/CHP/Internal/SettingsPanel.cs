@@ -49,7 +49,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Lte.Chp.Internal
                 rbwAttributes.AddRange(tierTwoSettingsPanelBuilder.CreateAutoCompositeViewModelAttributes(attributeDictionary,
                     Tier2RBWTagsWithAutoSwitch));
                 rbwAttributes.AddRange(tierTwoSettingsPanelBuilder.CreateViewModelAttributesFromTags(
-                    EnumerableHelper.ToEnumerable(AttributeTag.RbwFilterType.ToString()), attributeDictionary));
+                    EnumerableHelper.ToEnumerable(AttributeTag.LteSignal_Chp_ResolutionBandwidthFilterType.ToString()), attributeDictionary));
                 attributes.AddRange(tierTwoSettingsPanelBuilder.CreateGroupWithAttributes(RBWGroup, rbwAttributes));
 
                 //Sweep Time group
@@ -57,6 +57,12 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Lte.Chp.Internal
                     SweepTimeTagsWithAutoSwitch);
                 attributes.AddRange(tierTwoSettingsPanelBuilder.CreateGroupWithAttributes(SweepTimeGroup,
                     sweepTimeAttributes));
+
+                //Averaging group
+                var averagingAttributes = new List<IViewModelAttribute>();
+                averagingAttributes.AddRange(tierTwoSettingsPanelBuilder.CreateViewModelAttributesFromTags(
+                    Tier2WithEmptyHeaderTags.Concat(Tier2AveragingAttributeTags).Select(x => x.ToString()), attributeDictionary));
+                attributes.AddRange(tierTwoSettingsPanelBuilder.CreateGroupWithAttributes(AveragingGroup, averagingAttributes));
 
                 attributes.AddRange(
                 tierTwoSettingsPanelBuilder.CreateGroupViewModelAttributes(attributeDictionary,
@@ -98,23 +104,23 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Lte.Chp.Internal
 
         private static readonly List<(string, string)> Tier2RBWTagsWithAutoSwitch = new List<(string, string)>
         {
-            (PersonalityWithAutoTags.SpanElement.ToString(), PersonalityWithAutoTags.SpanAutoElement.ToString()),
+            (AttributeTag.LteSignal_Chp_ResolutionBandwidth.ToString(), AttributeTag.LteSignal_Chp_ResolutionBandwidthAuto.ToString()),
         };
 
         private static readonly List<(string, string)> SweepTimeTagsWithAutoSwitch = new List<(string, string)>
         {
-            (PersonalityWithAutoTags.SweepTimeElement.ToString(), PersonalityWithAutoTags.SweepTimeAutoElement.ToString()),
+            (AttributeTag.LteSignal_Chp_SweepTime.ToString(), AttributeTag.LteSignal_Chp_SweepTimeAuto.ToString()),
         };
 
         private static readonly AttributeTag[] Tier2WithEmptyHeaderTags = new[]
         {
-            AttributeTag.AveragingEnabled,
-            AttributeTag.Averages
+            AttributeTag.LteSignal_Chp_AveragingEnabled,
+            AttributeTag.LteSignal_Chp_AveragingCount
         };
 
         private static readonly AttributeTag[] Tier2AveragingAttributeTags = new[]
         {
-            AttributeTag.AveragingType
+            AttributeTag.LteSignal_Chp_AveragingType
         };
 
         private static readonly AttributeTag[] Tier2AdvancedTags = new[]
