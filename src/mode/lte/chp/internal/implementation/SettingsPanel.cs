@@ -10,7 +10,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Lte.Chp.Internal
     {
         #region Private Constants
 
-        private const string SubblockBlock = "Subblock";
+        private const string SubblockGroup = "Subblock";
         private const string RBWGroup = "RBW";
         private const string SweepTimeGroup = "Sweep Time";
         private const string AveragingGroup = "Averaging";
@@ -42,7 +42,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Lte.Chp.Internal
                 var attributes = new List<IViewModelAttribute>();
 
                 attributes.AddRange(tierTwoSettingsPanelBuilder.CreateGroupViewModelAttributes(attributeDictionary,
-                    Tier2TagsByGroupBeforeAutoCompositControls));
+                    Tier2TagsByGroupBeforeAutoCompositeControls));
 
                 //RBW group
                 var rbwAttributes = new List<IViewModelAttribute>();
@@ -66,7 +66,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Lte.Chp.Internal
 
                 attributes.AddRange(
                 tierTwoSettingsPanelBuilder.CreateGroupViewModelAttributes(attributeDictionary,
-                    Tier2TagsByGroupAfterAutoCompositControls));
+                    Tier2TagsByGroupAfterAutoCompositeControls));
 
                 return attributes;
             };
@@ -133,12 +133,12 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Lte.Chp.Internal
             AttributeTag.BinWidth
         };
 
-        private static readonly Dictionary<string, IList<string>> Tier2TagsByGroupBeforeAutoCompositControls = new Dictionary<string, IList<string>>
+        private static readonly Dictionary<string, IList<string>> Tier2TagsByGroupBeforeAutoCompositeControls = new Dictionary<string, IList<string>>
         {
-            {SubblockBlock, new[] { AttributeTag.NoOfSubblocks.ToString(), AttributeTag.ActiveSubblock.ToString()} },
+            {SubblockGroup, new[] { AttributeTag.NoOfSubblocks.ToString(), AttributeTag.ActiveSubblock.ToString()} },
         };
 
-        private static readonly Dictionary<string, IList<string>> Tier2TagsByGroupAfterAutoCompositControls = new Dictionary<string, IList<string>>
+        private static readonly Dictionary<string, IList<string>> Tier2TagsByGroupAfterAutoCompositeControls = new Dictionary<string, IList<string>>
         {
             {AdvancedGroup, Tier2AdvancedTags.Select(x => x.ToString()).ToArray()},
         };
