@@ -1,7 +1,6 @@
 namespace NationalInstruments.InstrumentFramework.RFmx.Lte.Chp.Internal
 {
     using System.Collections.Generic;
-    using NationalInstruments.InstrumentFramework.RFmx.Lte.Chp.Internal;
     using NationalInstruments.InstrumentFramework.RFmx.RFSigAn;
     using NationalInstruments.InstrumentFramework.RFSigAn.Resources;
     using NationalInstruments.InstrumentFramework.RFSigAn;
@@ -35,10 +34,10 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Lte.Chp.Internal
             IEnumerable<IRepeatedAttributesCollection> modeRepeatedAttributesCollections,
             IMarkerCollection modeMarkerCollection)
         {
-            var tracesToSkip = new List<ITrace>();
+            var traces = new List<ITrace>();
             AttributeUtility.GetRepeatedAttributesCollectionFromIndexTag(modeRepeatedAttributesCollections, AttributeTag.LteSignal_Chp_IndexIdentifier.ToString());
 
-            tracesToSkip.Add(
+            traces.Add(
                 TraceFactory.CreateChPTrace(
                     CreateSpectrumAttribute(),
                     AttributeUtility.GetAttributeFromTag(modeAttributes, AttributeTag.LteSignal_Spectrum_Mode.ToString()),
@@ -50,7 +49,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Lte.Chp.Internal
                     TraceLabel,
                     ConfigurationLexicon.CHPTrace));
 
-            return tracesToSkip;
+            return traces;
         }
 
         /// <summary>
