@@ -50,9 +50,9 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Lte.Chp.Internal
 
         public static IRepeatedAttributeGroup CreateSubblockResultsInstance(IRepeatedAttributesCollection parent, int index)
         {
-            var dasList = CreateSubblockResults(index);
-            var racList = CreateSubblockResultsCollections(parent, index);
-            return RepeatedAttributeGroupFactory.CreateRepeatedAttributeGroup(dasList, racList);
+            var attributes = CreateSubblockResults(index);
+            var attributesCollections = CreateSubblockResultsCollections(parent, index);
+            return RepeatedAttributeGroupFactory.CreateRepeatedAttributeGroup(attributes, attributesCollections);
         }
 
         #endregion
@@ -61,9 +61,9 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Lte.Chp.Internal
 
         public static IRepeatedAttributeGroup CreateComponentCarrierResultsInstance(IRepeatedAttributesCollection parent, int index)
         {
-            var attribute = CreateComponentCarrierResults(parent.IndexAttribute, index);
-            var attributesCollection = new List<IRepeatedAttributesCollection>(0);
-            return RepeatedAttributeGroupFactory.CreateRepeatedAttributeGroup(attribute, attributesCollection);
+            var attributes = CreateComponentCarrierResults(parent.IndexAttribute, index);
+            var attributesCollections = new List<IRepeatedAttributesCollection>(0);
+            return RepeatedAttributeGroupFactory.CreateRepeatedAttributeGroup(attributes, attributesCollections);
         }
 
         #endregion
