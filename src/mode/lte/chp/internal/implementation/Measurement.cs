@@ -54,7 +54,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Lte.Chp.Internal
         private readonly IMeasurementSettingsPanel settingsPanel;
 
         /// <summary>
-        /// The measurement enabled attribute
+        /// The measurement enabled attribute tag
         /// </summary>
         private readonly string measurementEnabledTag = AttributeTag.LteSignal_Chp_MeasurementEnabled.ToString();
 
